@@ -122,10 +122,6 @@ namespace Welririx.UI
 			m_State.Clear();
 		}
 
-		/// <summary>
-		/// Starts the applet for the user: SetDefaultValues, then the InitView that takes the
-		/// arguments. A window it opens belongs to the calling window, if any.
-		/// </summary>
 		internal Result Start(User p_User, AppletWindow p_CallingWindow, EventDelegate p_ReturnDelegate, object[] p_Args)
 		{
 			Result l_result = Result.Success;
@@ -157,14 +153,12 @@ namespace Welririx.UI
 			return l_result;
 		}
 
-		/// <summary>Runs InitialLoad for the page just built for the applet's window.</summary>
 		internal Result Load(Page p_Page)
 		{
 			m_Window.Page = p_Page;
 			return InitialLoad();
 		}
 
-		/// <summary>Calls a method of the applet, handing on what it throws.</summary>
 		internal object Invoke(MethodInfo p_Method, object[] p_Args)
 		{
 			try
@@ -284,7 +278,6 @@ namespace Welririx.UI
 		#endregion
 
 		#region Views and controls
-		/// <summary>Builds the user control of the virtual path for the applet's page.</summary>
 		internal Control LoadView(string p_strPath)
 		{
 			UserControl l_View = BuildManager.CreateInstanceFromVirtualPath(p_strPath, typeof(UserControl)) as UserControl;

@@ -46,12 +46,16 @@ namespace Welririx.Billing
 						Directory.CreateDirectory(Path.GetDirectoryName(Converter.CastToString(l_objFile)));
 					}
 					l_Connection.Open();
-					if (Converter.CastToInt(NewCommand(l_Connection, "SELECT count(*) FROM sqlite_master WHERE type = 'table'").ExecuteScalar()) == 0)
+					using (SqliteCommand l_Count = NewCommand(l_Connection, "SELECT count(*) FROM sqlite_master WHERE type = 'table'"))
 					{
-						using (SqliteTransaction l_Transaction = l_Connection.BeginTransaction())
+						if (Converter.CastToInt(l_Count.ExecuteScalar()) == 0)
 						{
-							NewCommand(l_Connection, ReadScript()).ExecuteNonQuery();
-							l_Transaction.Commit();
+							using (SqliteTransaction l_Transaction = l_Connection.BeginTransaction())
+							using (SqliteCommand l_Script = NewCommand(l_Connection, ReadScript()))
+							{
+								l_Script.ExecuteNonQuery();
+								l_Transaction.Commit();
+							}
 						}
 					}
 				}

@@ -72,46 +72,37 @@ namespace Welririx.Billing
 		#endregion
 
 		#region Properties
-		/// <summary>Key of the charge; set it before LoadByKey, and Add sets it.</summary>
 		public int DepositChargeKey { get; set; }
 
-		/// <summary>The account charged.</summary>
 		public Account Account
 		{
 			get { return m_Account; }
 		}
 
-		/// <summary>The deposit charge code.</summary>
 		public ILineItemSetup LineItemSetup
 		{
 			get { return m_LineItemSetup; }
 		}
 
-		/// <summary>The value that a value-based code turns into the amount.</summary>
 		public double Value { get; set; }
 
-		/// <summary>The amount charged.</summary>
 		public decimal Amount { get; set; }
 
 		/// <summary>When the deposit was charged; the null default until set.</summary>
 		public DateTime ChargedDateTime { get; set; }
 
-		/// <summary>The employee who charged the deposit.</summary>
 		public EmployeeInfo ChargedBy
 		{
 			get { return m_ChargedBy; }
 		}
 
-		/// <summary>The comments typed for the charge.</summary>
 		public Comments Comments
 		{
 			get { return m_Comments; }
 		}
 
-		/// <summary>True when the charge is fully paid.</summary>
 		public bool IsFullyPaid { get; private set; }
 
-		/// <summary>The transactions of the charge, first one first.</summary>
 		public IList<IDepositTransaction> DepositTransactions
 		{
 			get { return m_DepositTransactions; }
@@ -254,6 +245,7 @@ namespace Welririx.Billing
 				p_Details = new CalculationDetailCollection();
 			}
 			l_result += p_Details.Clear();
+			m_Account.AccountKey = p_iAccountKey;
 			try
 			{
 				DataTable l_Setups = BillingDatabase.Select(
@@ -276,10 +268,6 @@ namespace Welririx.Billing
 					if (l_Tables.Rows.Count > 0)
 					{
 						l_result += CalculateWithTable(Converter.CastToInt(l_Tables.Rows[0]["RateTableSetupKey"]), p_dblValue, p_Details);
-						if (l_result.IsSuccess)
-						{
-							m_Account.AccountKey = p_iAccountKey;
-						}
 					}
 					else
 					{
@@ -288,10 +276,6 @@ namespace Welririx.Billing
 							Converter.CastToString(l_Setup["RateCode"]), Converter.CastToString(l_Setup["Code"]),
 							l_dtChargeDate.ToShortDateString()));
 					}
-				}
-				else
-				{
-					m_Account.AccountKey = p_iAccountKey;
 				}
 			}
 			catch (Exception l_exc)

@@ -24,7 +24,6 @@ namespace Welririx.Billing
 		private readonly LineItem m_LineItem = new LineItem();
 		#endregion
 
-		/// <summary>The line item of the transaction.</summary>
 		public LineItem LineItem
 		{
 			get { return m_LineItem; }

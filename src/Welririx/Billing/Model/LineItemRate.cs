@@ -24,7 +24,6 @@ namespace Welririx.Billing
 		private CalculationDetail m_CalculationDetail = new CalculationDetail();
 		#endregion
 
-		/// <summary>The saved calculation detail, with its rate table detail and calculation table.</summary>
 		public CalculationDetail CalculationDetail
 		{
 			get { return m_CalculationDetail; }

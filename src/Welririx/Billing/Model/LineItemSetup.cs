@@ -44,22 +44,18 @@ namespace Welririx.Billing
 		#endregion
 
 		#region Properties
-		/// <summary>The code the user types; "" when not set.</summary>
 		public string Code
 		{
 			get { return m_strCode; }
 			set { m_strCode = value ?? NullDefault.StringDefault; }
 		}
 
-		/// <summary>Key of the setup; 1 or lower when no code is chosen.</summary>
 		public int LineItemSetupKey { get; set; }
 
-		/// <summary>True when a rate table turns a value into the amount; false when the amount is typed.</summary>
 		public bool IsValueBased { get; set; }
 		#endregion
 
 		#region Public Methods
-		/// <summary>Copies the code, key and value-based flag of another setup.</summary>
 		public Result CopyFrom(ILineItemSetup p_Source)
 		{
 			Result l_result = Result.Success;

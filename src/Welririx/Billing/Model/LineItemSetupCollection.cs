@@ -36,13 +36,11 @@ namespace Welririx.Billing
 		#endregion
 
 		#region Properties
-		/// <summary>Number of setups loaded.</summary>
 		public int Count
 		{
 			get { return m_Setups.Count; }
 		}
 
-		/// <summary>The setup at the index, in code order.</summary>
 		public ILineItemSetup this[int p_iIndex]
 		{
 			get { return m_Setups[p_iIndex]; }

@@ -51,45 +51,27 @@ namespace Welririx.Resources.RateTable
 		/// <summary>Days of the standard cycle, for proration (not used by deposits).</summary>
 		public int StandardCycleDays { get; internal set; }
 
-		/// <summary>Usage billed in step 1.</summary>
+		/// <summary>Usage billed in steps 1 to 10, a property each.</summary>
 		public double FirstStepUsage { get { return m_dblStepUsage[0]; } }
-		/// <summary>Usage billed in step 2.</summary>
 		public double SecondStepUsage { get { return m_dblStepUsage[1]; } }
-		/// <summary>Usage billed in step 3.</summary>
 		public double ThirdStepUsage { get { return m_dblStepUsage[2]; } }
-		/// <summary>Usage billed in step 4.</summary>
 		public double FourthStepUsage { get { return m_dblStepUsage[3]; } }
-		/// <summary>Usage billed in step 5.</summary>
 		public double FifthStepUsage { get { return m_dblStepUsage[4]; } }
-		/// <summary>Usage billed in step 6.</summary>
 		public double SixthStepUsage { get { return m_dblStepUsage[5]; } }
-		/// <summary>Usage billed in step 7.</summary>
 		public double SeventhStepUsage { get { return m_dblStepUsage[6]; } }
-		/// <summary>Usage billed in step 8.</summary>
 		public double EighthStepUsage { get { return m_dblStepUsage[7]; } }
-		/// <summary>Usage billed in step 9.</summary>
 		public double NinthStepUsage { get { return m_dblStepUsage[8]; } }
-		/// <summary>Usage billed in step 10.</summary>
 		public double TenthStepUsage { get { return m_dblStepUsage[9]; } }
-		/// <summary>Charge of step 1.</summary>
+		/// <summary>Charges of steps 1 to 10, a property each.</summary>
 		public decimal FirstStepCharge { get { return m_decStepCharge[0]; } }
-		/// <summary>Charge of step 2.</summary>
 		public decimal SecondStepCharge { get { return m_decStepCharge[1]; } }
-		/// <summary>Charge of step 3.</summary>
 		public decimal ThirdStepCharge { get { return m_decStepCharge[2]; } }
-		/// <summary>Charge of step 4.</summary>
 		public decimal FourthStepCharge { get { return m_decStepCharge[3]; } }
-		/// <summary>Charge of step 5.</summary>
 		public decimal FifthStepCharge { get { return m_decStepCharge[4]; } }
-		/// <summary>Charge of step 6.</summary>
 		public decimal SixthStepCharge { get { return m_decStepCharge[5]; } }
-		/// <summary>Charge of step 7.</summary>
 		public decimal SeventhStepCharge { get { return m_decStepCharge[6]; } }
-		/// <summary>Charge of step 8.</summary>
 		public decimal EighthStepCharge { get { return m_decStepCharge[7]; } }
-		/// <summary>Charge of step 9.</summary>
 		public decimal NinthStepCharge { get { return m_decStepCharge[8]; } }
-		/// <summary>Charge of step 10.</summary>
 		public decimal TenthStepCharge { get { return m_decStepCharge[9]; } }
 		#endregion
 

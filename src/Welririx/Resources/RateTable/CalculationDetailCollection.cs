@@ -38,12 +38,10 @@ namespace Welririx.Resources.RateTable
 		#endregion
 
 		#region Properties
-		/// <summary>The calculation table to save with the details; null when there is none.</summary>
 		public ICalculationTable CalculationTableToAdd { get; set; }
 		#endregion
 
 		#region Public Methods
-		/// <summary>Adds a calculation detail.</summary>
 		public Result Add(CalculationDetail p_Detail)
 		{
 			Result l_result = Result.Success;
@@ -58,7 +56,6 @@ namespace Welririx.Resources.RateTable
 			return l_result;
 		}
 
-		/// <summary>Removes every detail and the calculation table.</summary>
 		public Result Clear()
 		{
 			m_Details.Clear();
@@ -66,7 +63,6 @@ namespace Welririx.Resources.RateTable
 			return Result.Success;
 		}
 
-		/// <summary>Replaces the details and the calculation table with those of another collection.</summary>
 		public Result CopyFrom(ICalculationDetailCollection p_Source)
 		{
 			Result l_result = Result.Success;

@@ -69,54 +69,40 @@ namespace Welririx.Resources.RateTable
 		#endregion
 
 		#region Properties
-		/// <summary>Key of the saved table; 0 until saved, and 1 or lower means none.</summary>
 		public long CalculationTableKey { get; internal set; }
 
-		/// <summary>The rate table setup whose total this is.</summary>
 		public RateTableSetup RateTable
 		{
 			get { return m_RateTable; }
 			internal set { m_RateTable = value ?? new RateTableSetup(); }
 		}
 
-		/// <summary>True when a formula changed the total.</summary>
 		public bool FormulaUsed { get; internal set; }
 
-		/// <summary>True when the formula ran after the other adjustments.</summary>
 		public bool FormulaLast { get; internal set; }
 
-		/// <summary>Name of the formula.</summary>
 		public string FormulaName
 		{
 			get { return m_strFormulaName; }
 			internal set { m_strFormulaName = value ?? NullDefault.StringDefault; }
 		}
 
-		/// <summary>The total given to the formula.</summary>
 		public decimal FormulaInput { get; internal set; }
 
-		/// <summary>The total the formula gave back.</summary>
 		public decimal FormulaOutput { get; internal set; }
 
-		/// <summary>True when the total was prorated by UsageDays over CycleDays.</summary>
 		public bool Prorated { get; internal set; }
 
-		/// <summary>Days used, for proration.</summary>
 		public int UsageDays { get; internal set; }
 
-		/// <summary>Days of the cycle, for proration.</summary>
 		public int CycleDays { get; internal set; }
 
-		/// <summary>True when the total was cut to MaximumCharge.</summary>
 		public bool MaximumUsed { get; internal set; }
 
-		/// <summary>The maximum the total was cut to.</summary>
 		public decimal MaximumCharge { get; internal set; }
 
-		/// <summary>True when the total was raised to MinimumCharge.</summary>
 		public bool MinimumUsed { get; internal set; }
 
-		/// <summary>The minimum the total was raised to.</summary>
 		public decimal MinimumCharge { get; internal set; }
 		#endregion
 

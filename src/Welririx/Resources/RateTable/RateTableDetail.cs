@@ -27,25 +27,16 @@ namespace Welririx.Resources.RateTable
 		/// <summary>The rate table setup that the detail belongs to.</summary>
 		RateTableSetup RateTableSetup { get; }
 
-		/// <summary>Rate of step 1; for SingleStepRecurringFees, the fixed charge.</summary>
+		/// <summary>Rates of steps 1 to 10, a property each; for SingleStepRecurringFees step 1 is the fixed charge.</summary>
 		double RateForStep1 { get; }
-		/// <summary>Rate of step 2.</summary>
 		double RateForStep2 { get; }
-		/// <summary>Rate of step 3.</summary>
 		double RateForStep3 { get; }
-		/// <summary>Rate of step 4.</summary>
 		double RateForStep4 { get; }
-		/// <summary>Rate of step 5.</summary>
 		double RateForStep5 { get; }
-		/// <summary>Rate of step 6.</summary>
 		double RateForStep6 { get; }
-		/// <summary>Rate of step 7.</summary>
 		double RateForStep7 { get; }
-		/// <summary>Rate of step 8.</summary>
 		double RateForStep8 { get; }
-		/// <summary>Rate of step 9.</summary>
 		double RateForStep9 { get; }
-		/// <summary>Rate of step 10.</summary>
 		double RateForStep10 { get; }
 	}
 
@@ -66,40 +57,26 @@ namespace Welririx.Resources.RateTable
 		#endregion
 
 		#region Properties
-		/// <summary>Key of the detail; set it before LoadByKey.</summary>
 		public int RateTableDetailKey { get; set; }
 
-		/// <summary>Number of steps of the detail (1 to 10).</summary>
 		public int NumberOfSteps { get; private set; }
 
-		/// <summary>How the detail charges.</summary>
 		public RateTableRateType RateType { get; private set; }
 
-		/// <summary>The rate table setup that the detail belongs to.</summary>
 		public RateTableSetup RateTableSetup
 		{
 			get { return m_RateTableSetup; }
 		}
 
-		/// <summary>Rate of step 1; for SingleStepRecurringFees, the fixed charge.</summary>
 		public double RateForStep1 { get { return m_dblRates[0]; } }
-		/// <summary>Rate of step 2.</summary>
 		public double RateForStep2 { get { return m_dblRates[1]; } }
-		/// <summary>Rate of step 3.</summary>
 		public double RateForStep3 { get { return m_dblRates[2]; } }
-		/// <summary>Rate of step 4.</summary>
 		public double RateForStep4 { get { return m_dblRates[3]; } }
-		/// <summary>Rate of step 5.</summary>
 		public double RateForStep5 { get { return m_dblRates[4]; } }
-		/// <summary>Rate of step 6.</summary>
 		public double RateForStep6 { get { return m_dblRates[5]; } }
-		/// <summary>Rate of step 7.</summary>
 		public double RateForStep7 { get { return m_dblRates[6]; } }
-		/// <summary>Rate of step 8.</summary>
 		public double RateForStep8 { get { return m_dblRates[7]; } }
-		/// <summary>Rate of step 9.</summary>
 		public double RateForStep9 { get { return m_dblRates[8]; } }
-		/// <summary>Rate of step 10.</summary>
 		public double RateForStep10 { get { return m_dblRates[9]; } }
 		#endregion
 

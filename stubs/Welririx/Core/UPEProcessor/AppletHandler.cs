@@ -49,7 +49,6 @@ namespace Welririx.Core.UPEProcessor
 			}
 		}
 
-		/// <summary>Creates the applet, starts it with the key and shows the window it opened.</summary>
 		private void Start(HttpContext p_Context)
 		{
 			HttpRequest l_Request = p_Context.Request;
@@ -82,7 +81,6 @@ namespace Welririx.Core.UPEProcessor
 			}
 		}
 
-		/// <summary>Runs the posted event in its window and renders the window.</summary>
 		private void RunEvent(HttpContext p_Context)
 		{
 			HttpRequest l_Request = p_Context.Request;
@@ -138,10 +136,6 @@ namespace Welririx.Core.UPEProcessor
 			l_Window.Page.RenderWindow(new HtmlTextWriter(p_Context.Response.Output));
 		}
 
-		/// <summary>
-		/// Calls the applet's public method of the name: with no parameters, or with the posted
-		/// arguments as its params array. Previous and Next move through the viewer's keys.
-		/// </summary>
 		private Result Dispatch(VisualApplet p_Applet, string p_strHandler, string p_strArgs)
 		{
 			InfoViewerApplet l_Viewer = p_Applet as InfoViewerApplet;
@@ -168,7 +162,6 @@ namespace Welririx.Core.UPEProcessor
 			return new Result(this, VisualApplet.FAILEDFramework, ResultSeverity.Error, "The window has no handler " + p_strHandler + ".");
 		}
 
-		/// <summary>A plain page with the message.</summary>
 		private static void WriteMessage(HttpContext p_Context, int p_iStatus, string p_strMessage)
 		{
 			p_Context.Response.StatusCode = p_iStatus;

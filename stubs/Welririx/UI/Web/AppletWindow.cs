@@ -15,7 +15,6 @@ namespace Welririx.UI.Web
 		private const string m_SVWindows = "Welririx.Windows";
 		private const string m_SVNextID = "Welririx.NextWindowID";
 
-		/// <summary>Opens a window for the applet and gives it the next id of the session.</summary>
 		internal AppletWindow(VisualApplet p_Applet, string p_strUrl, int p_iWidth, int p_iHeight, AppletWindow p_Parent, EventDelegate p_ReturnDelegate)
 		{
 			System.Web.SessionState.HttpSessionState l_Session = HttpContext.Current.Session;
@@ -65,7 +64,6 @@ namespace Welririx.UI.Web
 			return Windows[p_iID] as AppletWindow;
 		}
 
-		/// <summary>Takes the window out of the session.</summary>
 		internal void Close()
 		{
 			Windows.Remove(ID);

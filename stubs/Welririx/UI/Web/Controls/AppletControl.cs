@@ -39,7 +39,6 @@ namespace Welririx.UI.Web.Controls
 			p_Writer.RenderBeginTag(p_strTag);
 		}
 
-		/// <summary>The script that posts the event to the applet method.</summary>
 		internal static string PostScript(string p_strHandler, string p_strSource, string p_strArgs)
 		{
 			return "wxPost(" + HttpUtility.JavaScriptStringEncode(p_strHandler, true) + ","
@@ -47,7 +46,6 @@ namespace Welririx.UI.Web.Controls
 				+ HttpUtility.JavaScriptStringEncode(Convert.ToString(p_strArgs), true) + ");return false;";
 		}
 
-		/// <summary>The HTML that a control renders.</summary>
 		internal static string RenderToString(Control p_Control)
 		{
 			StringWriter l_Text = new StringWriter();
@@ -92,7 +90,6 @@ namespace Welririx.UI.Web.Controls
 	public class Button : AppletControl
 	{
 		public string Text { get; set; }
-		/// <summary>Applet method that a click calls.</summary>
 		public string Handler { get; set; }
 
 		protected override void Render(HtmlTextWriter p_Writer)

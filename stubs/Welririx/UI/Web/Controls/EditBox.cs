@@ -88,10 +88,6 @@ namespace Welririx.UI.Web.Controls
 		#endregion
 
 		#region Validation and binding
-		/// <summary>
-		/// The message for the first rule the text breaks (Required, MaxLength, the format,
-		/// RangeMinValid); null when it keeps them all or the box is disabled.
-		/// </summary>
 		internal string Validate()
 		{
 			string l_strText = Converter.CastToString(Text).Trim();
@@ -124,7 +120,6 @@ namespace Welririx.UI.Web.Controls
 			return null;
 		}
 
-		/// <summary>The object and property that the Bind path names; false when it names none.</summary>
 		private bool ResolveBind(CompList p_CompList, out object p_Target, out PropertyInfo p_Property)
 		{
 			string[] l_Parts = Converter.CastToString(Bind).Split('.');
@@ -141,7 +136,6 @@ namespace Welririx.UI.Web.Controls
 			return p_Target != null && p_Property != null && l_Parts.Length > 1;
 		}
 
-		/// <summary>Copies the text into the bound property; text that does not convert is left out.</summary>
 		internal void WriteToComponent(CompList p_CompList)
 		{
 			object l_Target;
@@ -174,7 +168,6 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		/// <summary>Shows the bound property; its null default shows as an empty box.</summary>
 		internal void ReadFromComponent(CompList p_CompList)
 		{
 			object l_Target;

@@ -27,7 +27,6 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>Column headings, separated by commas, in the order of the shown columns.</summary>
 		public string Captions { get; set; }
 
-		/// <summary>Index of the selected row; -1 for none.</summary>
 		internal int SelectedIndex { get; set; }
 
 		/// <summary>Shows the table's rows, after those shown already when p_bAppend is true.</summary>
@@ -45,7 +44,6 @@ namespace Welririx.UI.Web.Controls
 			return Result.Success;
 		}
 
-		/// <summary>The selected row with its cells by column name, and its key.</summary>
 		internal GridState State
 		{
 			get

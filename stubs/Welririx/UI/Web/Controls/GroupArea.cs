@@ -153,7 +153,6 @@ namespace Welririx.UI.Web.Controls
 	{
 		private Control m_View;
 
-		/// <summary>Shows the view in place of what the pane showed.</summary>
 		internal void Fill(Control p_View)
 		{
 			if (m_View != null)

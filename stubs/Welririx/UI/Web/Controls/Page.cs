@@ -46,7 +46,6 @@ namespace Welririx.UI.Web.Controls
 			return FindIn(this, p_strID);
 		}
 
-		/// <summary>The control with the id under the root, depth first.</summary>
 		internal static Control FindIn(Control p_Root, string p_strID)
 		{
 			foreach (Control l_Child in p_Root.Controls)
@@ -60,7 +59,6 @@ namespace Welririx.UI.Web.Controls
 			return null;
 		}
 
-		/// <summary>Every control of the type in the page.</summary>
 		internal List<T> FindAll<T>() where T : Control
 		{
 			List<T> l_Found = new List<T>();
@@ -126,10 +124,6 @@ namespace Welririx.UI.Web.Controls
 			}
 		}
 
-		/// <summary>
-		/// Refreshes the bound edit boxes from their components, renders the window, and runs its
-		/// commands once.
-		/// </summary>
 		internal void RenderWindow(HtmlTextWriter p_Writer)
 		{
 			foreach (EditBox l_EditBox in FindAll<EditBox>())

@@ -98,9 +98,6 @@ namespace Welririx.UI.Web.Events
 		}
 	}
 
-	/// <summary>
-	/// Opens a window (a child applet's page) or closes the current one.
-	/// </summary>
 	internal class CmdWindow : Command
 	{
 		private readonly string m_strScript;

@@ -23,7 +23,6 @@ namespace Welririx.UI.Web.InfoViewers
 			get { return m_InfoKey; }
 		}
 
-		/// <summary>The keys Previous and Next move through, as the start request listed them.</summary>
 		internal void SetKeys(string p_strKeys)
 		{
 			m_Keys = Converter.CastToString(p_strKeys).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
@@ -54,9 +53,6 @@ namespace Welririx.UI.Web.InfoViewers
 			return Result.Success;
 		}
 
-		/// <summary>
-		/// Moves by the step through the keys; at either end nothing moves.
-		/// </summary>
 		internal Result Navigate(int p_iStep)
 		{
 			int l_iIndex = Array.IndexOf(m_Keys, Converter.CastToString(m_InfoKey)) + p_iStep;
