@@ -181,9 +181,7 @@ namespace Welririx.UI.Web.Controls
 				}
 				else if (l_Value is int || l_Value is long || l_Value is double || l_Value is decimal)
 				{
-					decimal l_decValue = System.Convert.ToDecimal(l_Value);
-					Text = l_decValue == NullDefault.DecimalDefault ? NullDefault.StringDefault
-						: DecimalPlaces > 0 ? l_decValue.ToString("F" + DecimalPlaces) : l_Value.ToString();
+					Text = System.Convert.ToDecimal(l_Value) == NullDefault.DecimalDefault ? NullDefault.StringDefault : Converter.CastToString(l_Value);
 				}
 				else
 				{
