@@ -209,7 +209,7 @@ namespace Welririx.UI
 		/// <summary>Opens the applet's window.</summary>
 		protected Result OpenWindow(string p_strUrl, int p_iWidth, int p_iHeight)
 		{
-			m_Window = new AppletWindow(this, p_strUrl, p_iWidth, p_iHeight, m_CallingWindow, m_ReturnDelegate);
+			m_Window = new AppletWindow(this, p_strUrl, m_CallingWindow, m_ReturnDelegate);
 			if (m_CallingWindow != null && m_CallingWindow.Page != null)
 			{
 				m_CallingWindow.Page.AddCommand(CmdWindow.Open(m_Window.PageAddress, p_iWidth, p_iHeight));

@@ -15,15 +15,13 @@ namespace Welririx.UI.Web
 		private const string m_SVWindows = "Welririx.Windows";
 		private const string m_SVNextID = "Welririx.NextWindowID";
 
-		internal AppletWindow(VisualApplet p_Applet, string p_strUrl, int p_iWidth, int p_iHeight, AppletWindow p_Parent, EventDelegate p_ReturnDelegate)
+		internal AppletWindow(VisualApplet p_Applet, string p_strUrl, AppletWindow p_Parent, EventDelegate p_ReturnDelegate)
 		{
 			System.Web.SessionState.HttpSessionState l_Session = HttpContext.Current.Session;
 			ID = (l_Session[m_SVNextID] == null ? 1 : (int)l_Session[m_SVNextID]);
 			l_Session[m_SVNextID] = ID + 1;
 			Applet = p_Applet;
 			Url = p_strUrl;
-			Width = p_iWidth;
-			Height = p_iHeight;
 			Parent = p_Parent;
 			ReturnDelegate = p_ReturnDelegate;
 			Windows[ID] = this;
@@ -35,8 +33,6 @@ namespace Welririx.UI.Web
 		public VisualApplet Applet { get; private set; }
 		/// <summary>Virtual path of the window's page.</summary>
 		public string Url { get; private set; }
-		public int Width { get; private set; }
-		public int Height { get; private set; }
 		/// <summary>The window that opened this one, if any.</summary>
 		public AppletWindow Parent { get; private set; }
 		/// <summary>Called with the returns when the window closes.</summary>
