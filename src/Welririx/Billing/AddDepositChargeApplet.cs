@@ -203,7 +203,7 @@ namespace Welririx.Billing
 						    ref objListCalculationTable
 						);
 					// Save the calculation table in comp list
-					objCalculationTable.CopyFrom(objListCalculationTable);
+					result += objCalculationTable.CopyFrom(objListCalculationTable);
 				}
 			}
 			else

@@ -777,9 +777,8 @@ namespace Welririx.Billing
 				}
 				string l_strChargedDate, l_strComment;
 				Label l_lblComment;
-				// The charge date row is skipped only when the short date string equals
-				// NullDefault.StringDefault.
-				if (p_objDepositCharge.ChargedDateTime.ToShortDateString() != NullDefault.StringDefault)
+				// The charge date row is skipped when the charge date is unset.
+				if (p_objDepositCharge.ChargedDateTime != NullDefault.DateTimeDefault)
 				{
 					// render Charged Date
 					l_strChargedDate = p_objDepositCharge.ChargedDateTime.ToShortDateString();
@@ -988,9 +987,8 @@ namespace Welririx.Billing
 						l_DynamicGUI.SetToDefaultParent();
 	
 						// Calculation table blocks continue the row numbering after the rate rows.
-						// The post-increment keeps their IDs and positions distinct. The Result
-						// returned by this call is not added to l_result.
-						RenderTableCalculationDetail(l_gaRateTableDetail,l_DynamicGUI,l_objCalcTable,l_iCount++);
+						// The post-increment keeps their IDs and positions distinct.
+						l_result += RenderTableCalculationDetail(l_gaRateTableDetail,l_DynamicGUI,l_objCalcTable,l_iCount++);
 
 						l_dicTableCalcCounted.Add(l_objCalcTable.CalculationTableKey,true);
 					}
