@@ -125,8 +125,8 @@ namespace Welririx.Billing
 		}
 
 		/// <summary>
-		/// Result code 2473999 from rendering is turned into an error message box and a success
-		/// result, so the page still opens. Any other failure is passed back unchanged.
+		/// Result code NORateTableInEffect from rendering is turned into an error message box and a
+		/// success result, so the page still opens. Any other failure is passed back unchanged.
 		/// </summary>
 		protected override Result InitialLoad()
 		{
@@ -135,7 +135,7 @@ namespace Welririx.Billing
 			if (result.IsSuccess)
 			{
 				result += RenderDepositChargePage();
-				if(!result.IsSuccess && result.Code == 2473999L)
+				if(!result.IsSuccess && result.Code == DepositCharge.ResultCodes.NORateTableInEffect)
 				{
 					string strMessage = result.Description;
 					result = Result.Success;
@@ -159,9 +159,9 @@ namespace Welririx.Billing
 			{
 				arrReleaseControls.Add(Converter.CastToString(enumControls.Key));
 			}
-			foreach(object controlToClear in arrReleaseControls)
+			foreach(string controlToClear in arrReleaseControls)
 			{
-				result += base.SetControlValueContaining(Converter.CastToString(controlToClear), NullDefault.StringDefault);
+				result += base.SetControlValueContaining(controlToClear, NullDefault.StringDefault);
 			}
 			return result;
 		}
@@ -383,10 +383,10 @@ namespace Welririx.Billing
                     GridState objSelectedDepositChargeLI = p_Return[0] as GridState;
                     if (objSelectedDepositChargeLI != null && objSelectedDepositChargeLI.SelectedRows.Count > 0)
                     {
-                        GridState.GridRow objPeriodRow = objSelectedDepositChargeLI.SelectedRows[0];
-                        object objLineItemCode = objPeriodRow.Cells["LineItemSetup.Code"].Value;
-                        object objLineItemSetupKey = objPeriodRow.Cells["LineItemSetup.LineItemSetupKey"].Value;
-                        object objIsValueBased = objPeriodRow.Cells["LineItemSetup.IsValueBased"].Value;
+                        GridState.GridRow objSelectedRow = objSelectedDepositChargeLI.SelectedRows[0];
+                        object objLineItemCode = objSelectedRow.Cells["LineItemSetup.Code"].Value;
+                        object objLineItemSetupKey = objSelectedRow.Cells["LineItemSetup.LineItemSetupKey"].Value;
+                        object objIsValueBased = objSelectedRow.Cells["LineItemSetup.IsValueBased"].Value;
                         IDepositCharge objDepositCharge = CompList.GetByID(m_DEPOSITCHARGE) as IDepositCharge;
                         if (objDepositCharge != null)
                         {

@@ -479,8 +479,8 @@ namespace Welririx.Billing
 					{
 						p_strLineItem = l_objDepositCharge.LineItemSetup.Code;
 					 
-						// This check repeats the one on line 459, so the else branch below cannot
-						// be reached as the code stands.
+						// This check repeats the one above, so the else branch below cannot be
+						// reached as the code stands.
 						if (l_result.IsSuccess)
 						{
 							// Only the first deposit transaction is read; the loop breaks after
@@ -489,8 +489,8 @@ namespace Welririx.Billing
 							foreach (IDepositTransaction l_objDepositTransaction in l_objDepositCharge.DepositTransactions)
 							{
 								// Only bill keys above 1 are shown as a bill number. Smaller keys
-								// leave the display key empty, but line 475 still saves the raw
-								// key to state for the Bill link.
+								// leave the display key empty, but the raw key is still saved to
+								// state below for the Bill link.
 								if (l_objDepositTransaction.LineItem.Bill.BillKey > 1)
 								{
 									p_strBillKey = Converter.CastToString(l_objDepositTransaction.LineItem.Bill.BillKey);
@@ -505,13 +505,13 @@ namespace Welririx.Billing
 						}
 						else
 						{
-							l_result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Load Failed for Deposit Charge in LoadData().");
+							l_result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Load Failed for Deposit Charge in LoadData().");
 						}
 					}
 				}
 				else
 				{
-					l_result += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Load Failed for Deposit Charge in LoadData().");
+					l_result += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Load Failed for Deposit Charge in LoadData().");
 				}
 			}
 			else
@@ -579,7 +579,7 @@ namespace Welririx.Billing
 				if (l_gaDepositChargeInformation != null)
 				{
 					//variable used to set tab position.
-					int l_iCountLablesDisplayed = 0;
+					int l_iCountLabelsDisplayed = 0;
 
 					DynamicGUI l_DynamicGUI = new DynamicGUI(l_gaDepositChargeInformation);
 					l_DynamicGUI.SetToDefaultParent();
@@ -596,13 +596,13 @@ namespace Welririx.Billing
 						// LoadData, not this label text.
 						l_result += l_DynamicGUI.AddLabel("lblBillNoValue", p_strBillKey,  "OnClickBillNo", true, DynamicGUI.ControlAlignment.Default, false, 200, "");
 						l_DynamicGUI.SetToDefaultParent();
-						l_iCountLablesDisplayed ++;
+						l_iCountLabelsDisplayed ++;
 					}
 					else
 					{
 						l_result += l_DynamicGUI.AddLabel("lblBillNoValue", "UnBilled",  "", true, DynamicGUI.ControlAlignment.Default, false, 200, "");
 						l_DynamicGUI.SetToDefaultParent();
-						l_iCountLablesDisplayed ++;
+						l_iCountLabelsDisplayed ++;
 					}
 					if (p_strLineItem != NullDefault.StringDefault)
 					{
@@ -610,7 +610,7 @@ namespace Welririx.Billing
 						l_DynamicGUI.SetParent("ttDepositCharge");
 						l_result += l_DynamicGUI.AddLabel("lblDepositCharge", "<B>&nbsp;&nbsp;Deposit Charge:</B>&nbsp;" + HttpUtility.HtmlEncode(p_strLineItem), "", true, DynamicGUI.ControlAlignment.Left, false, 450, NullDefault.StringDefault);
 						l_DynamicGUI.SetToDefaultParent();
-						l_iCountLablesDisplayed ++;
+						l_iCountLabelsDisplayed ++;
 					}
 
 					if (p_strPrintText != NullDefault.StringDefault)
@@ -619,10 +619,10 @@ namespace Welririx.Billing
 						l_DynamicGUI.SetParent("ttPrintText");
 						l_result += l_DynamicGUI.AddLabel("lblPrintText", "<B>&nbsp;&nbsp;Print Text:</B>&nbsp;" + HttpUtility.HtmlEncode(p_strPrintText), "", true, DynamicGUI.ControlAlignment.Left, false, 450, NullDefault.StringDefault);
 						l_DynamicGUI.SetToDefaultParent();
-						l_iCountLablesDisplayed ++;
+						l_iCountLabelsDisplayed ++;
 					}
 
-					// redenring the tab control 
+					// rendering the tab control
 					l_result += this.SwapView(m_TABCONTROLUccControl, this.PagePath + @"/" + m_DEPOSITCHARGE_TabControlPage);
 					if (l_result.IsSuccess)
 					{
@@ -632,14 +632,14 @@ namespace Welririx.Billing
 							// Tab pane top offset grows 20 px for each label row beyond two. One
 							// label row gives -20, the Bill row alone; three rows (bill, line
 							// item, print text) give 20.
-							string l_strTop = Converter.CastToString((l_iCountLablesDisplayed - 2) * 20);
+							string l_strTop = Converter.CastToString((l_iCountLabelsDisplayed - 2) * 20);
 							l_tabDepositCharge.Style.Add("TOP", l_strTop);
 						}
 					}
 				}
 				else
 				{
-					l_result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Null GroupArea in RenderDepositChargeInformationSection().");
+					l_result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Null GroupArea in RenderDepositChargeInformationSection().");
 				}
 			}
 
@@ -670,7 +670,7 @@ namespace Welririx.Billing
 				}
 				else
 				{
-					l_result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error,
+					l_result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error,
 						"Null gaSummaryStatus GroupArea in RenderSummaryTab().");
 				}
 
@@ -686,7 +686,7 @@ namespace Welririx.Billing
 					}
 					else
 					{
-						l_result += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error,
+						l_result += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error,
 							"Null gaOtherInformation GroupArea in RenderSummaryTab().");
 					}
 				}
@@ -1071,8 +1071,8 @@ namespace Welririx.Billing
 				l_bAltered = true;
 			}
 
-			// The ttFormula/lblFormula IDs match those on line 963; the two branches never both
-			// run, so the IDs stay unique.
+			// The ttFormula/lblFormula IDs match those of the first formula branch; the two
+			// branches never both run, so the IDs stay unique.
 			if (calcTable.FormulaUsed && calcTable.FormulaLast)
 			{
 				dynamicGUI.SetParent(l_strInnerGroupArea);
@@ -1234,8 +1234,8 @@ namespace Welririx.Billing
 
 			GroupArea l_gaRateTableDetailLeft = CreateGroupArea("gaRateTableDetailLeft" + p_strCount, "DETAIL", m_ICONURL_RATETABLEDETAIL_GroupArea, false, false, 250);
 			p_gaOuterGroupArea.PositionedControls.AddAtPosition(l_gaRateTableDetailLeft, 0, Converter.CastToInt(p_strCount));
-			String l_strGoupArea="gaRateTableDetailLeft" + p_strCount;
-			p_objDynamicGUI.SetParent(l_strGoupArea);
+			String l_strGroupArea="gaRateTableDetailLeft" + p_strCount;
+			p_objDynamicGUI.SetParent(l_strGroupArea);
 			l_result += p_objDynamicGUI.AddTextTemplate("ttUnit" + p_strCount, "{0}", 200, true);
 			p_objDynamicGUI.SetParent("ttUnit" + p_strCount);
 			String l_strToolTip="";
@@ -1247,7 +1247,7 @@ namespace Welririx.Billing
 			// zero value is therefore hidden.
 			if (p_objLineItemRate.CalculationDetail.RatePerUnit != NullDefault.IntDefault)
 			{
-				p_objDynamicGUI.SetParent(l_strGoupArea);
+				p_objDynamicGUI.SetParent(l_strGroupArea);
 				l_result += p_objDynamicGUI.AddTextTemplate("ttRatePerUnit" + p_strCount, "{0}", 200, true);
 
 				p_objDynamicGUI.SetParent("ttRatePerUnit" + p_strCount);
@@ -1258,7 +1258,7 @@ namespace Welririx.Billing
 
 			if (p_objLineItemRate.CalculationDetail.MinimumCharge != NullDefault.DecimalDefault)
 			{
-				p_objDynamicGUI.SetParent(l_strGoupArea);
+				p_objDynamicGUI.SetParent(l_strGroupArea);
 				l_result += p_objDynamicGUI.AddTextTemplate("ttMinimumCharge" + p_strCount, "{0}", 200, true);
 
 				p_objDynamicGUI.SetParent("ttMinimumCharge" + p_strCount);
@@ -1270,7 +1270,7 @@ namespace Welririx.Billing
 
 			if (p_objLineItemRate.CalculationDetail.MaximumCharge != NullDefault.DecimalDefault)
 			{
-				p_objDynamicGUI.SetParent(l_strGoupArea);
+				p_objDynamicGUI.SetParent(l_strGroupArea);
 				l_result += p_objDynamicGUI.AddTextTemplate("ttMaximumCharge" + p_strCount, "{0}", 200, true);
 
 				p_objDynamicGUI.SetParent("ttMaximumCharge" + p_strCount);
@@ -1282,7 +1282,7 @@ namespace Welririx.Billing
 
 			if (p_objLineItemRate.CalculationDetail.NumberUsageDays != NullDefault.IntDefault)
 			{
-				p_objDynamicGUI.SetParent(l_strGoupArea);
+				p_objDynamicGUI.SetParent(l_strGroupArea);
 				l_result += p_objDynamicGUI.AddTextTemplate("ttUsagesDay" + p_strCount, "{0}", 200, true);
 
 				p_objDynamicGUI.SetParent("ttUsagesDay" + p_strCount);
@@ -1294,7 +1294,7 @@ namespace Welririx.Billing
 
 			if (p_objLineItemRate.CalculationDetail.StandardCycleDays != NullDefault.IntDefault)
 			{
-				p_objDynamicGUI.SetParent(l_strGoupArea);
+				p_objDynamicGUI.SetParent(l_strGroupArea);
 				l_result += p_objDynamicGUI.AddTextTemplate("ttStandardCycle" + p_strCount, "{0}", 200, true);
 
 				p_objDynamicGUI.SetParent("ttStandardCycle" + p_strCount);
@@ -1381,7 +1381,7 @@ namespace Welririx.Billing
 
 				if (l_result.IsSuccess)
 				{	
-					decimal l_decTotalCharge = (decimal)NullDefault.IntDefault;
+					decimal l_decTotalCharge = NullDefault.IntDefault;
 
 					int l_iCount = NullDefault.IntDefault;
 					// The step loop runs from i = 0. l_iCount is set to i + 1 at the top of every
@@ -1460,15 +1460,15 @@ namespace Welririx.Billing
 			, object p_oTextValue, string p_strLabelTip
 			, EditBox.TextFormats p_ebFormat, short p_iDecimalPlaces)
 		{
-			EditBox l_ebAmount = new EditBox();
-			l_ebAmount.ID = p_strID;
-			l_ebAmount.Enabled = p_bIsEnabled;
-			l_ebAmount.LabelOffset = Unit.Pixel(p_iLabelOffSet);
-			l_ebAmount.LabelText = p_strLabelText;
-			l_ebAmount.Width = p_iWidth;
-			l_ebAmount.LabelTip = p_strLabelTip;
-			l_ebAmount.FormatType = p_ebFormat;
-			l_ebAmount.DecimalPlaces = p_iDecimalPlaces;
+			EditBox l_ebEditBox = new EditBox();
+			l_ebEditBox.ID = p_strID;
+			l_ebEditBox.Enabled = p_bIsEnabled;
+			l_ebEditBox.LabelOffset = Unit.Pixel(p_iLabelOffSet);
+			l_ebEditBox.LabelText = p_strLabelText;
+			l_ebEditBox.Width = p_iWidth;
+			l_ebEditBox.LabelTip = p_strLabelTip;
+			l_ebEditBox.FormatType = p_ebFormat;
+			l_ebEditBox.DecimalPlaces = p_iDecimalPlaces;
 			// For non-date formats, the value is converted with Converter.CastToString.
 			string l_strText = NullDefault.StringDefault;
 			if (p_ebFormat == EditBox.TextFormats.Date)
@@ -1488,9 +1488,9 @@ namespace Welririx.Billing
 			{
 				l_strText = Converter.CastToString(p_oTextValue);
 			}
-			l_ebAmount.Text = l_strText;
+			l_ebEditBox.Text = l_strText;
 
-			return l_ebAmount;
+			return l_ebEditBox;
 		}
 
 		/// <summary>
@@ -1503,8 +1503,7 @@ namespace Welririx.Billing
 		{
 			double l_dblStepUsage =  NullDefault.DoubleDefault;
 
-			// Step numbers outside Step1–Step10 return the null default, and so do steps above
-			// ten.
+			// Step numbers outside Step1 to Step10 return the null default.
 			switch (p_iStepNo)
 			{
 				case (int)RateTableSteps.Step1:
